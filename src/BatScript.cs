@@ -251,6 +251,7 @@ public class BatScript : MonoBehaviour {
             GameManager.playAudioScript.playAudioInstance(29);
             GameManager.gameManagerScript.TossBall();
             hasGameBegan = true;
+            BrickScript.brickScript.MoveBricks();
             if (Goals.goalTarget != "0") {
                 StartCoroutine(WordCanvas.wordCanvasScript.StartTimer());
             }

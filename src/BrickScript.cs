@@ -48,6 +48,7 @@ public class BrickScript : MonoBehaviour {
     public static int numOfGlyphsAvailable;
     private int posListLength;
     private int enemiesLeftToSpawn;
+    private string scrambledWord;
 
     public GameObject goalObj;
     public GameObject goalText;
@@ -204,6 +205,8 @@ public class BrickScript : MonoBehaviour {
         totalNoOfBreakableBricks = 0;
         int letterInd = 0;
         WordSetter.wordToSolve = GameManager.savLevelWords[GameManager.puzzleLevel];
+        // Scrambled once per board, so each letter of the word stands on exactly one brick.
+        scrambledWord = Challenge.challengeScript.rearrangeWord(WordSetter.wordToSolve);
         rBricks = modelRbrickParent.GetComponentsInChildren<Transform>(true);
         // Skip(1) drops the layout parent. The code list must have no more entries than the layout
         // has cells, or the index runs past the end. Cells whose code matches no branch stay as
@@ -277,9 +280,7 @@ public class BrickScript : MonoBehaviour {
         }
         if(powerList.Count > 0) {
             int randomPrefabInd = Random.Range(0, powerList.Count);
-            // The index is drawn from the filtered list's size but used on the full array. So it
-            // can pick a prefab that did not pass the filter.
-            InstantiateBrickprefab(prefabsArr, brickToChange, randomPrefabInd);
+            InstantiateBrickprefab(powerList.ToArray(), brickToChange, randomPrefabInd);
             brickToChange.GetComponent<SpriteRenderer>().sprite = glassBrick;
         } else {
             InstantiateBrickprefab(nonPowerUpPrefabs, brickToChange, 1);
@@ -339,9 +340,6 @@ public class BrickScript : MonoBehaviour {
         GameObject letObj = new GameObject("Letter Object");
         GameObject lPart = Instantiate(letterPart);
         letObj.AddComponent<SpriteRenderer>();
-        // The word is scrambled again for each letter, so letters on one board may come from
-        // different orders.
-        string scrambledWord = Challenge.challengeScript.rearrangeWord(WordSetter.wordToSolve);
         foreach (Sprite let in letterSprites) {
             if (let.name == scrambledWord[letterIndex].ToString()) {
                 letObj.GetComponent<SpriteRenderer>().sprite = let;
@@ -375,6 +373,7 @@ public class BrickScript : MonoBehaviour {
         }
 
         for(int i = 0; i < s.Count; i++) {
+            StartCoroutine(StartMovingBricks(modelRbrickParent.transform.GetChild(s[i]), modelRbrickParent.transform.GetChild(e[i])));
         }
 
 

@@ -23,6 +23,37 @@ public partial class Challenge : MonoBehaviour
         challengeScript = gameObject.GetComponent<Challenge>();
     }
 
+    /// <summary>
+    /// Picks a new word with the given number of letters, from the table of that length, and sets
+    /// its meaning.
+    /// </summary>
+    public string PickNewWord(int letters)
+    {
+        if (letters == 2)
+            return Word2Dictionary(string.Empty);
+        return Word3Dictionary(string.Empty);
+    }
+
+    /// <summary>
+    /// Sets wordMeaning for the given word through the table of its length. GameOver.isGameOver must
+    /// be set first, so the word is kept rather than replaced by a random one.
+    /// </summary>
+    public void GetWordMeaningInReplay(string solvedWord)
+    {
+        if (solvedWord.Length == 2)
+            Word2Dictionary(solvedWord);
+        else
+            Word3Dictionary(solvedWord);
+    }
+
+    /// <summary>
+    /// The word's letters in a random order.
+    /// </summary>
+    public string rearrangeWord(string toScramble)
+    {
+        return new string(toScramble.OrderBy(letter => Random.Range(0f, 1f)).ToArray());
+    }
+
     string Word2Dictionary(string selWord)
     {
         // The table is rebuilt on every call; keys are uppercase, so lookups must use uppercase

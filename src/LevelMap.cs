@@ -305,6 +305,16 @@ public class LevelMap : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// The map pop's Play and Replay buttons: plays the level named on the clicked button.
+    /// </summary>
+    public void OnPlayButtonClick(GameObject buttonObj)
+    {
+        int.TryParse(buttonObj.GetComponentInChildren<Text>().text.Replace("Play Level ", ""), out GameManager.puzzleLevel);
+        GameManager.isPlay = true;
+        GameManager.gameManagerScript.StartAndPlay();
+    }
+
     public void OnLevelMapButtonClick(GameObject buttonObj)
     {
         GameManager.playAudioScript.playAudioInstance(13);

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LocalizationData : MonoBehaviour
+{
+    public static LocalizationData localizationDataScript;
+}

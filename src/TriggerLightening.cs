@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TriggerLightening : MonoBehaviour
+{
+    public static bool isLight;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The word of the level being played.
+/// </summary>
+public static class WordSetter
+{
+    public static string wordToSolve;
+}
