@@ -15,7 +15,7 @@ public class GameScene
     public GameObject shop, confText, nextUnlockable, nextUnlockFill, fireGlyph, arcaneGlyph, blackGlyph;
     public GameObject fireAmt, arcaneAmt, blackAmt, coinsText, heartsText, wandHealthFill, batOverlay;
     public GameObject informPopup, unlockHeader, unlockText, rankTemplate, ranks, buyHeartPop, fbookPanel, fbMainWindow;
-    public GameObject levelMapCanvas, content, levelMapPop, playPops, criteriaNotmetObj, criteriaNotmetTxt, coinToSkipText, skipBtns, getcoinsBtn, starEffect;
+    public GameObject levelMapCanvas, content, levelMapPop, playPops, criteriaNotmetObj, criteriaNotmetTxt, coinToSkipText, skipBtns, getcoinsBtn, starEffect, chestFill;
     public GameObject confirmOrb, orbContent, orbOkBtn, orbName, selectedOrb, loadingScreen, loadFill, tipText;
     public GameObject firePowers, blackPowers, fog, lightning, lifeDrainAura;
     public GameObject[] glyphOutPrompts;
@@ -50,7 +50,7 @@ public class GameScene
     {
         GameObject bar = Obj(name, parent, false);
         for (int i = 0; i < powers.Length; i++)
-            Sprite(powers[i], bar, powers[i]).At(-2f + i, 0.8f).With<CircleCollider2D>(c => c.radius = 0.4f);
+            Sprite(powers[i], bar, powers[i], false).At(-2f + i, 0.8f).With<CircleCollider2D>(c => c.radius = 0.4f);
         return bar;
     }
 
@@ -421,7 +421,7 @@ public class GameScene
         coinToSkipText = Label("coinToSkip", criteriaNotmetObj);
         skipBtns = Ui("skipButtons", criteriaNotmetObj, false);
         getcoinsBtn = Ui("getCoins", criteriaNotmetObj, false);
-        GameObject chestFill = Ui("chestFill", levelMapCanvas);
+        chestFill = Ui("chestFill", levelMapCanvas);
         chestFill.With<Image>();
         Label("chestText", chestFill);
         starEffect = Ui("starEffect", levelMapCanvas, false);

@@ -28,6 +28,7 @@ public abstract class GameTest : IDisposable
     {
         foreach (KeyValuePair<FieldInfo, object> field in initialStatics) field.Key.SetValue(null, field.Value);
         Time.timeScale = 1f;
+        Host.sceneLoader = null;
         Application.persistentDataPath = saveDir;
         Console.SetOut(log);
     }

@@ -82,5 +82,6 @@ public class LevelTests : GameTest
         Assert.Equal("regular(Clone)", layout.GetChild(22).name);
         Assert.Equal("invisiblesteel", layout.GetChild(21).name);
         Assert.Equal("Difficulty: medium", TextOf(scene.goalDifText));
+        Assert.False(scene.handTapGameRoom.activeSelf);
     }
 }

@@ -175,6 +175,7 @@ public class RoundTests : GameTest
         Assert.Equal(2, Savemanager.LoadPLayer().playerStatistics["Hearts"]);
         Host.Run(2.6f);
         Assert.Equal(1f, scene.bottle.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.True(scene.mapButton.activeSelf);
     }
 
     [Fact]
