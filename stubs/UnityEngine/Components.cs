@@ -13,7 +13,6 @@ namespace UnityEngine
     {
         readonly System.Collections.Generic.Dictionary<string, float> floats = new System.Collections.Generic.Dictionary<string, float>();
         public void SetFloat(string property, float value) { floats[property] = value; }
-        public float GetFloat(string property) { float v; floats.TryGetValue(property, out v); return v; }
     }
 
     public class SpriteRenderer : Component

@@ -61,7 +61,6 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        public bool isTrigger;
         internal abstract bool Contains(Vector2 point);
     }
 
@@ -95,7 +94,6 @@ namespace UnityEngine
     {
         public Collision2D(GameObject other) { gameObject = other; }
         public GameObject gameObject { get; private set; }
-        public Collider2D collider { get { return gameObject.GetComponent<Collider2D>(); } }
     }
 
     public struct RaycastHit2D
