@@ -88,14 +88,13 @@ namespace UnityEngine
 
             static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
             {
-                bool engine = from.GetType().Assembly == typeof(Object).Assembly;
                 for (Type t = from.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
                 {
                     if (t == typeof(MonoBehaviour)) continue;
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-                        if (f.IsInitOnly || (!engine && !serialized && t.Assembly != typeof(Object).Assembly)) continue;
+                        if (f.IsInitOnly || (!serialized && t.Assembly != typeof(Object).Assembly)) continue;
                         if (t == typeof(Behaviour) && f.Name != nameof(Behaviour.enabledFlag)) continue;
                         f.SetValue(to, Remap(f.GetValue(from), map));
                     }
@@ -104,7 +103,7 @@ namespace UnityEngine
 
             static object Remap(object value, Dictionary<Object, Object> map)
             {
-                if (value is Object o) return o is object && map.TryGetValue(o, out Object copy) ? copy : o;
+                if (value is Object o) return map.TryGetValue(o, out Object copy) ? copy : o;
                 if (value is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
                 {
                     Array copy = (Array)a.Clone();
