@@ -18,7 +18,14 @@ public class Goals : MonoBehaviour
     {
         { 1, new Dictionary<string, string>() { { "goal", "clear" }, { "target", "0" }, { "difficulty", "very easy" }, { "enemies", "0" } } },
         { 2, new Dictionary<string, string>() { { "goal", "time" }, { "target", "60" }, { "difficulty", "medium" }, { "enemies", "1" } } },
-        { 3, new Dictionary<string, string>() { { "goal", "letter" }, { "target", "45" }, { "difficulty", "hard" }, { "enemies", "2" }, { "23", "30" } } }
+        { 3, new Dictionary<string, string>() { { "goal", "letter" }, { "target", "45" }, { "difficulty", "hard" }, { "enemies", "2" }, { "23", "30" } } },
+        { 4, new Dictionary<string, string>() { { "goal", "clear" }, { "target", "0" }, { "difficulty", "easy" }, { "enemies", "0" } } },
+        { 5, new Dictionary<string, string>() { { "goal", "time" }, { "target", "60" }, { "difficulty", "medium" }, { "enemies", "1" } } },
+        { 6, new Dictionary<string, string>() { { "goal", "letter" }, { "target", "45" }, { "difficulty", "hard" }, { "enemies", "2" }, { "23", "30" } } },
+        { 7, new Dictionary<string, string>() { { "goal", "clear" }, { "target", "0" }, { "difficulty", "medium" }, { "enemies", "1" } } },
+        { 8, new Dictionary<string, string>() { { "goal", "time" }, { "target", "50" }, { "difficulty", "hard" }, { "enemies", "1" } } },
+        { 9, new Dictionary<string, string>() { { "goal", "letter" }, { "target", "40" }, { "difficulty", "hard" }, { "enemies", "2" }, { "23", "30" } } },
+        { 10, new Dictionary<string, string>() { { "goal", "clear" }, { "target", "0" }, { "difficulty", "very hard" }, { "enemies", "2" } } }
     };
 
     void Awake()

@@ -53,7 +53,7 @@ public class LevelTests : GameTest
     [Fact]
     public void ALevelWithNoDataShowsNoMoreLevels()
     {
-        Save(() => GameManager.savPlayerStatistics["Level"] = 4);
+        Save(() => GameManager.savPlayerStatistics["Level"] = 11);
 
         GameScene scene = StartGame();
 

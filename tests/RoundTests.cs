@@ -97,12 +97,15 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void ClearingTheLevelThatReachesLevel10GrantsTheFireGlyph()
+    public void ClearingLevel9GrantsTheFireGlyph()
     {
+        Save(() =>
+        {
+            GameManager.savPlayerStatistics["Level"] = 9;
+            for (int level = 1; level < 9; level++) GameManager.savLevelScores[level] = 10;
+        });
         GameScene scene = StartRound();
-        GameManager.savPlayerStatistics["Level"] = 9;
-        GameManager.puzzleLevel = 9;
-        for (int level = 1; level < 9; level++) GameManager.savLevelScores[level] = 10;
+        Assert.Equal("puzzle lvl. 9", TextOf(scene.puzzleLvlText));
 
         ClearBoard(scene);
 
