@@ -45,6 +45,12 @@ public class DesignerScene
             d.rightdownSprite = Art("rightdown");
             d.invisibleleftdownSprite = Art("invisibleleftdown");
             d.invisibleSteelSprite = Art("invisiblesteel");
+            d.invisibleSteelDownSprite = Art("invisiblesteeldown");
+            d.invisibleSteelUpSprite = Art("invisiblesteelup");
+            d.invisibleRegularSprite = Art("invisibleregular");
+            d.invisibleRegularUpSprite = Art("invisibleregularup");
+            d.invisibleRegularDownSprite = Art("invisibleregulardown");
+            d.invisibleGlassSprite = Art("invisibleglass");
             d.brickLayOutPrefabs = new[] { layout77, layout71 };
         });
         Host.FinishBuild();

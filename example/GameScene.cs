@@ -282,7 +282,8 @@ public class GameScene
 
     void BuildOrbConfirm()
     {
-        confirmOrb = Ui("confirmOrb", null, false);
+        // A screen-space canvas: its centre stands at the screen's centre in world space.
+        confirmOrb = Ui("confirmOrb", null, false).At(Screen.width / 2f, Screen.height / 2f);
         GameObject viewPort = Ui("viewPort", confirmOrb);
         orbContent = Ui("content", viewPort);
         for (int i = 0; i < 3; i++)

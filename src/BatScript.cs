@@ -155,9 +155,8 @@ public class BatScript : MonoBehaviour {
         int decrementLastBrick = 1;
         if (GameRoom.justBricks.Count  > 1 ) {
             lastBrick = GameRoom.justBricks[GameRoom.justBricks.Count - decrementLastBrick];
-            // Skips destroyed bricks from the end. The loop stops while the count is above 1 but
-            // does not bound the index itself.
-            while(lastBrick == null && GameRoom.justBricks.Count > 1) {
+            // Skips destroyed bricks from the end, down to the first entry at most.
+            while(lastBrick == null && decrementLastBrick < GameRoom.justBricks.Count) {
                 decrementLastBrick++;
                 lastBrick = GameRoom.justBricks[GameRoom.justBricks.Count - decrementLastBrick];
             }

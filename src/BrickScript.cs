@@ -74,22 +74,23 @@ public class BrickScript : MonoBehaviour {
         BatScript.powerOnOrb = "none";
     }
 
-    private void SetUpBrickLayoutPrefab() {
+    private bool SetUpBrickLayoutPrefab() {
         GameObject brickPrefab = null;
         // The layout is picked by the level's position count; only 77 and 71 cells have layouts.
-        // Any other count shows the no-more-levels panel.
+        // Any other count shows the no-more-levels panel and builds no board.
         if (posListLength == 77) {
             brickPrefab = Instantiate(brickLayoutPrefabs[0], gameRoom.transform);    
         } else if (posListLength == 71) {
             brickPrefab = Instantiate(brickLayoutPrefabs[1], gameRoom.transform);
         } else {
             nomoreLevels.SetActive(true); // all the puzzles are cleared
-            return;
+            return false;
         }
         // The new layout is put at sibling index 2 so GetChild(2) below finds it. Other code
         // reaches the bricks through modelRbrickParent.
         brickPrefab.transform.SetSiblingIndex(2);
         modelRbrickParent = gameRoom.transform.GetChild(2).gameObject;
+        return true;
     }
 
     private void CheckForMorePuzzles() {
@@ -165,7 +166,7 @@ public class BrickScript : MonoBehaviour {
         }
         Goals.goalsScript.SetGoals();
         enemiesLeftToSpawn = Goals.myEnemies;
-        SetUpBrickLayoutPrefab();
+        if (!SetUpBrickLayoutPrefab()) return;
         if (!isReplay) {
             GameManager.savLevelWords[GameManager.puzzleLevel] = WordSetter.wordToSolve;
             LoadSavedBoardPos();
@@ -280,11 +281,9 @@ public class BrickScript : MonoBehaviour {
         }
         if(powerList.Count > 0) {
             int randomPrefabInd = Random.Range(0, powerList.Count);
-            InstantiateBrickprefab(powerList.ToArray(), brickToChange, randomPrefabInd);
-            brickToChange.GetComponent<SpriteRenderer>().sprite = glassBrick;
+            InstantiateBrickprefab(powerList.ToArray(), brickToChange, randomPrefabInd).GetComponent<SpriteRenderer>().sprite = glassBrick;
         } else {
-            InstantiateBrickprefab(nonPowerUpPrefabs, brickToChange, 1);
-            brickToChange.GetComponent<SpriteRenderer>().sprite = regularBrick;
+            InstantiateBrickprefab(nonPowerUpPrefabs, brickToChange, 1).GetComponent<SpriteRenderer>().sprite = regularBrick;
         }
         
     }
@@ -301,7 +300,7 @@ public class BrickScript : MonoBehaviour {
         Destroy(brickToChange.gameObject);
     }
 
-    private void InstantiateBrickprefab(GameObject[]prefabs, Transform brickToChange, int prefabInd) {
+    private GameObject InstantiateBrickprefab(GameObject[]prefabs, Transform brickToChange, int prefabInd) {
         GameObject brickObj = Instantiate(prefabs[prefabInd]);
         brickObj.transform.SetParent(modelRbrickParent.transform);
         brickObj.transform.SetSiblingIndex(brickToChange.GetSiblingIndex());
@@ -313,6 +312,7 @@ public class BrickScript : MonoBehaviour {
         if(prefabInd == 1 || prefabInd == 2) {
             InstatiateEnemies(brickObj);
         }
+        return brickObj;
     }
 
     private void InstatiateEnemies(GameObject powerObject) {

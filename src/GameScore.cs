@@ -119,8 +119,8 @@ public class GameScore : MonoBehaviour
     {
         if(!hasSaveDataUpdatedOnce)
         {
-            //if player has passed older puzzle or has just passced the current level
-            if(GameManager.puzzleLevel < 1 || GameManager.puzzleLevel == GameManager.savPlayerStatistics["Level"])
+            //if player has just passced the current level
+            if(GameManager.puzzleLevel == GameManager.savPlayerStatistics["Level"])
             {
                 DisplayStats.displayStatsScript.SetStats();
                 GameManager.savLevelStars[GameManager.puzzleLevel] = starValue;

@@ -44,15 +44,15 @@ public class InformPlayer : MonoBehaviour {
     }
 
     void UnlockLogic() {
-        // This check is separate from the chain below, so on level 8 its text can be overwritten
-        // by a glyph announcement in the same call.
+        // This check heads the chain below, so on level 8 no glyph announcement overwrites its
+        // text in the same call.
         if (GameManager.savPlayerStatistics["Level"] == 8)
         {
             SetUnlockImageText(unlockImagesSprite[6], "orb of hope", "allows you to control the direction of orb release, choose from orbs below");
         }
         // This is an else-if chain, so each call announces at most one glyph or power, the first
         // one not yet shown, and marks only that one as seen.
-        if (GameManager.savGlyphData["fireEnabled"]>0 && GameManager.savInformPlayer["fire"] == 0)
+        else if (GameManager.savGlyphData["fireEnabled"]>0 && GameManager.savInformPlayer["fire"] == 0)
         {
             SetUnlockImageText(unlockImagesSprite[0], "Fire Glyph", "Allows The Use Of Fire Magic In Game");
             GameManager.savInformPlayer["fire"] = 1;

@@ -18,7 +18,9 @@ public class LevelDesigner : MonoBehaviour
 
     public Sprite emptySprite, regularSprite, letterSprite, glassSprite, steelSprite, splitSprite,
         leftupSprite, leftdownSprite, rightupSprite, rightdownSprite,
-        invisibleleftdownSprite, invisibleSteelSprite;
+        invisibleleftdownSprite, invisibleSteelSprite,
+        invisibleSteelDownSprite, invisibleSteelUpSprite, invisibleRegularSprite, invisibleRegularUpSprite,
+        invisibleRegularDownSprite, invisibleGlassSprite;
     public GameObject[] brickLayOutPrefabs;
 
     void Start()
@@ -43,7 +45,7 @@ public class LevelDesigner : MonoBehaviour
     {
         GameObject temp = null;
         // Only 77 and 71 are recognised counts; any other value, including 0 from a failed parse,
-        // leaves temp null.
+        // keeps the board as it is.
         if (mLength == 77)
         {
             temp = Instantiate(brickLayOutPrefabs[0]);
@@ -51,7 +53,11 @@ public class LevelDesigner : MonoBehaviour
         else if (mLength == 71)
         {
             temp = Instantiate(brickLayOutPrefabs[1]);
-        } 
+        }
+        else
+        {
+            return allTheBricksOnBoard;
+        }
         // The new layout copies the old one's position before the old one is destroyed, so it
         // takes its place on the board.
         temp.transform.localPosition = allTheBricksOnBoard.transform.localPosition;
@@ -81,6 +87,7 @@ public class LevelDesigner : MonoBehaviour
                     {
                         Debug.Log("design clicked");
                         brickTypeTouched = brickTouched;
+                        currentSelBrick.GetComponent<Text>().text = "Current Brick Type: " + brickTypeTouched.name;
                     }else if (brickTouched.tag == "rbrick" && brickTypeTouched)
                     {
                         brickTouched.GetComponent<SpriteRenderer>().sprite = brickTypeTouched.GetComponent<SpriteRenderer>().sprite;
@@ -248,8 +255,7 @@ public class LevelDesigner : MonoBehaviour
         {
             GameObject brick = newList[i].gameObject;
             Sprite spriteAtPos = brick.GetComponent<SpriteRenderer>().sprite;
-            // Only codes 0 to 13 are handled here, so codes 14 to 19 from CreatePosList leave the
-            // brick with its prefab sprite.
+            // Codes 0 to 19, as CreatePosList gives them.
             if (posList[i] == "0")
             {
                 brick.SetActive(true);
@@ -306,6 +312,30 @@ public class LevelDesigner : MonoBehaviour
             {
                 brick.SetActive(true);
                 brick.GetComponent<SpriteRenderer>().sprite = invisibleSteelSprite;
+            }else if (posList[i] == "14")
+            {
+                brick.SetActive(true);
+                brick.GetComponent<SpriteRenderer>().sprite = invisibleSteelDownSprite;
+            }else if (posList[i] == "15")
+            {
+                brick.SetActive(true);
+                brick.GetComponent<SpriteRenderer>().sprite = invisibleSteelUpSprite;
+            }else if (posList[i] == "16")
+            {
+                brick.SetActive(true);
+                brick.GetComponent<SpriteRenderer>().sprite = invisibleRegularSprite;
+            }else if (posList[i] == "17")
+            {
+                brick.SetActive(true);
+                brick.GetComponent<SpriteRenderer>().sprite = invisibleRegularUpSprite;
+            }else if (posList[i] == "18")
+            {
+                brick.SetActive(true);
+                brick.GetComponent<SpriteRenderer>().sprite = invisibleRegularDownSprite;
+            }else if (posList[i] == "19")
+            {
+                brick.SetActive(true);
+                brick.GetComponent<SpriteRenderer>().sprite = invisibleGlassSprite;
             }
         }
     }

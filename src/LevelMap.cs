@@ -20,6 +20,7 @@ public class LevelMap : MonoBehaviour
     private static Transform pinTransform;
     private static Vector2 targetPinPos;
     private static Vector2 currentPinPos;
+    private List<GameObject> planets = new List<GameObject>();
     public GameObject levelMapPop, levelmapLevelText,playPops, scrollView;
     protected RectTransform viewRect, contentPanel;
     public GameObject chestFill, onchestClickTxt, criteriaNotmetObj, criteriaNotmetTxt, purpleStarCount, coinToSkipText,skipBtns,getcoinsBtn;
@@ -39,6 +40,15 @@ public class LevelMap : MonoBehaviour
         HideOnLevelMap();
         SetUpChest();
         AdsController.bannerView.Hide();
+    }
+
+    private void OnDisable()
+    {
+        // The pin and the planets are laid out anew on each enable, so the old ones go here.
+        Destroy(pinTransform.gameObject);
+        foreach (GameObject planet in planets)
+            Destroy(planet);
+        planets.Clear();
     }
     
     private void SetUpChest()
@@ -176,6 +186,7 @@ public class LevelMap : MonoBehaviour
             {
                 GameObject planet = Instantiate(levelPrefab, levelPins[i]);
                 planet.transform.SetAsFirstSibling();
+                planets.Add(planet);
 
                 // Children are looked up by index, so the prefab's child order must stay as star
                 // image, score text, level text. Stars 0 to 3 map to a fill of 0 to 1.
@@ -280,8 +291,8 @@ public class LevelMap : MonoBehaviour
 
 
         // The subtraction moves the content so the target lands about half a screen height from
-        // the viewport origin. It mixes screen pixels with viewport-local units.
-        pos.y = pos.y - (targetPos.y + Screen.height / 2);
+        // the viewport origin; the screen's pixels are turned into viewport-local units.
+        pos.y = pos.y - (targetPos.y + Screen.height / 2 / viewRect.lossyScale.y);
 
         StartCoroutine(MoveMapToView(contentPanel, pos));
     }
@@ -334,9 +345,9 @@ public class LevelMap : MonoBehaviour
     {
         criteriaNotmetObj.SetActive(true);
 
-        // The count uses "purplestarcount" against a fixed 3, while the gate above uses
-        // "purplestar". Each missing star costs 100 coins to skip.
-        int purpleCountNeeded = 3 - GameManager.savPlayerStatistics["purplestarcount"];
+        // The gate's requirement above less the "purplestar" held. Each missing star costs 100
+        // coins to skip.
+        int purpleCountNeeded = (GameManager.savPlayerStatistics["Level"] / 5)*3 - GameManager.savPlayerStatistics["purplestar"];
         criteriaNotmetTxt.GetComponent<Text>().text = "Need <color=#00ff00ff>" + purpleCountNeeded.ToString() + "</color> more      to unlock level " + GameManager.savPlayerStatistics["Level"].ToString();
         int coinNeeded = purpleCountNeeded * 100;
         if (GameManager.savPlayerStatistics["Coins"] >= coinNeeded)

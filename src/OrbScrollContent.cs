@@ -38,7 +38,8 @@ public class OrbScrollContent : MonoBehaviour , IEndDragHandler
         distanceBetwOrbs = orbs[1].localPosition.x - orbs[0].localPosition.x;
         contentRect = contentPanel.GetComponent<RectTransform>();
         viewPortRect = viewPort.GetComponent<RectTransform>();
-        centrePos = centerOfViewPort.transform.position;
+        // In the viewport's own space, as the orb positions that OnEndDrag compares with it.
+        centrePos = viewPortRect.transform.InverseTransformPoint(centerOfViewPort.transform.position);
         Debug.Log("Total Orbs: " + orbs.Count);
         SetUpOrbPanel();
    }

@@ -62,6 +62,7 @@ public class DesignerTests : GameTest
         Assert.Equal("split1", board.transform.GetChild(7).GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("arcaneDecoySprite", board.transform.GetChild(11).GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("invisiblesteel", board.transform.GetChild(21).GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("invisibleregular", board.transform.GetChild(24).GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]

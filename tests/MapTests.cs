@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -12,13 +13,14 @@ public class MapTests : GameTest
             GameManager.savPlayerStatistics["Level"] = level;
             GameManager.savPlayerStatistics["Coins"] = 300;
             GameManager.savPlayerStatistics["purplestar"] = purpleStars;
+            GameManager.savPlayerStatistics["purplestarcount"] = purpleStars;
             GameManager.savPlayerStatistics["mapcheststar"] = 12;
             string[] words = { "GO", "ACT", "HOP", "TUG" };
             for (int i = 1; i < level; i++)
             {
                 GameManager.savLevelStars[i] = i == 1 ? 3f : 1.5f;
                 GameManager.savLevelScores[i] = 10 * i;
-                GameManager.savLevelWords[i] = words[i - 1];
+                GameManager.savLevelWords[i] = words[(i - 1) % words.Length];
             }
         });
     }
@@ -60,17 +62,27 @@ public class MapTests : GameTest
         Assert.True(play.activeSelf);
         Assert.True(scene.playPops.activeSelf);
         Assert.Equal("Play Level 4", play.GetComponentInChildren<Text>().text);
+
+        // Closed and opened again, the map still has one planet a cleared level and one pin.
+        scene.levelMapCanvas.SetActive(false);
+        scene.levelMapCanvas.SetActive(true);
+        Host.Run(5f);
+        Transform[] laidOut = scene.content.GetComponentsInChildren<Transform>(true);
+        Assert.Equal(3, laidOut.Count(t => t.name == "planet(Clone)"));
+        Assert.Equal(1, laidOut.Count(t => t.name == "pin(Clone)"));
+        Assert.Equal("Play Level 4", play.GetComponentInChildren<Text>().text);
     }
 
     [Fact]
     public void AGateWithTooFewPurpleStarsOffersTheSkipForCoins()
     {
-        SaveClearedLevels(5, 1);
+        SaveClearedLevels(10, 4);
 
         GameScene scene = OpenMap();
 
         Assert.True(scene.criteriaNotmetObj.activeSelf);
-        Assert.Equal("Skip for <color=#00ff00ff>300</color> coins?", TextOf(scene.coinToSkipText));
+        Assert.StartsWith("Need <color=#00ff00ff>2</color> more", TextOf(scene.criteriaNotmetTxt));
+        Assert.Equal("Skip for <color=#00ff00ff>200</color> coins?", TextOf(scene.coinToSkipText));
         Assert.True(scene.skipBtns.activeSelf);
         Assert.False(scene.levelMapPop.transform.GetChild(2).gameObject.activeSelf);
     }

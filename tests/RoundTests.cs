@@ -74,6 +74,24 @@ public class RoundTests : GameTest
     }
 
     [Fact]
+    public void SteeringWhileTheLastLetterIsCaughtStillClearsTheLevel()
+    {
+        Save(() =>
+        {
+            GameManager.savPlayerStatistics["Level"] = 3;
+            GameManager.savLevelScores[1] = GameManager.savLevelScores[2] = 10;
+        });
+        GameScene scene = StartRound();
+        Play.BreakAllBricks(scene);
+
+        foreach (GameObject letter in Play.FallingLetters()) Play.Collide(letter, scene.bat);
+        Input.SetTouch(Scene.ScreenPoint(new Vector3(1.5f, 0f)), TouchPhase.Moved);
+        Host.Step();
+
+        Assert.True(scene.levelClearedPanel.activeSelf);
+    }
+
+    [Fact]
     public void ClearingTheLevelShowsTheWordAndSavesTheRewards()
     {
         GameScene scene = StartRound();

@@ -68,7 +68,7 @@ public class ShopTests : GameTest
         Host.Run(2.6f);
 
         Assert.Equal("Unlocks: Arcane Glyph @ Level 20", TextOf(scene.nextUnlockable));
-        Assert.Equal(0.65f, scene.nextUnlockFill.GetComponent<Image>().fillAmount, 4);
+        Assert.Equal(13f / 18f, scene.nextUnlockFill.GetComponent<Image>().fillAmount, 4);
     }
 
     [Fact]
