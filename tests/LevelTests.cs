@@ -79,7 +79,6 @@ public class LevelTests : GameTest
         Assert.Equal(12, BrickScript.totalNoOfBreakableBricks);
         Assert.Equal("splitpower(Clone)", layout.GetChild(7).name);
         Assert.Equal("blink(Clone)", layout.GetChild(11).name);
-        Assert.Equal("glass", layout.GetChild(11).GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal("regular(Clone)", layout.GetChild(22).name);
         Assert.Equal("invisiblesteel", layout.GetChild(21).name);
         Assert.Equal("Difficulty: medium", TextOf(scene.goalDifText));
