@@ -346,7 +346,7 @@ public class BatScript : MonoBehaviour {
 
     public void UpdateWandHealthFillInGame() {
         // The fill is current over max, from 0 to 1. Example: 30 of 120 gives 0.25.
-        float wandHealthFillAmount = (float)GameManager.savPlayerStatistics["wandcurrenthealth"] / (float)GameManager.savPlayerStatistics["wandhealth"];
+        float wandHealthFillAmount = (float)GameManager.savPlayerStatistics["wandcurrenthealth"] / GameManager.savPlayerStatistics["wandhealth"];
         wandHealthFill.GetComponent<Image>().fillAmount = wandHealthFillAmount;
     }
 

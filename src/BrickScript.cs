@@ -217,7 +217,6 @@ public class BrickScript : MonoBehaviour {
         List<string> rgPositions = RegularLevelBrickPositions.RegularPositionsList(GameManager.puzzleLevel);
         for (int i = 0; i < rgPositions.Count; i++) {
             GameObject brickObj = justBricks[i].gameObject;
-            Sprite brickSprite = brickObj.GetComponent<SpriteRenderer>().sprite;
             SetBreakbleBrickCount(rgPositions[i]);
             if (rgPositions[i] == "0") { // blanks
                 brickObj.SetActive(false);

@@ -103,8 +103,7 @@ public partial class Challenge : MonoBehaviour
             var randomIndex = Random.Range(0, TwoLetterWords.Count);
             // ElementAt walks the dictionary in its enumeration order, which matches insertion
             // order here only because nothing is ever removed.
-            var randomWord = TwoLetterWords.ElementAt(randomIndex).Key;
-            word = randomWord;
+            word = TwoLetterWords.ElementAt(randomIndex).Key;
         }
         // Throws KeyNotFoundException when a reused word is not one of the keys above, since the
         // lookup has no fallback.

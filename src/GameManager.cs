@@ -337,7 +337,6 @@ public class GameManager : MonoBehaviour {
         float endValue = 0.1f;
         float timeToINcrease = 1;
         float t =0f;
-        float newvalue = 0f;
 
         playAudioScript.playAudioInstance(5);
 
@@ -360,7 +359,6 @@ public class GameManager : MonoBehaviour {
         float endValue = 0.1f;
         float timeToINcrease = 1;
         float t = 0f;
-        float newvalue = 0f;
 
         playAudioScript.playAudioInstance(5);
 

@@ -27,7 +27,7 @@ public class GameOver : MonoBehaviour {
     public GameObject wordObject;
     // Use this for initialization
     void Start () {
-        gameOverScript = GetComponent<GameOver>(); ;
+        gameOverScript = GetComponent<GameOver>();
     }
 
     public void ShowWordAndMeaning()

@@ -297,7 +297,7 @@ public class GameScore : MonoBehaviour
         starValue = StarSystem();
 
         // Fraction of breakable bricks broken, 0 to 1; a total of 0 gives NaN or infinity.
-        float num = (float)BatScript.totalNumOfBricksBroke / (float)BrickScript.totalNoOfBreakableBricks;
+        float num = (float)BatScript.totalNumOfBricksBroke / BrickScript.totalNoOfBreakableBricks;
         // Example: 30 of 40 bricks with multiplier 10 gives 0.75 * 100 * 10 = 750.
         float score = (100f*num)*scoreMultiPlier;
         GiveGameWonRewards(score, starValue);
@@ -379,7 +379,7 @@ public class GameScore : MonoBehaviour
     {
         //player cleared level and been awarded their purple star
         //num of broken bricks/maximum number of bricks times 100 should give number out of 100
-        float num = (float)BatScript.totalNumOfBricksBroke / (float)BrickScript.totalNoOfBreakableBricks;
+        float num = (float)BatScript.totalNumOfBricksBroke / BrickScript.totalNoOfBreakableBricks;
         float currentStar = 0f;
         GameManager.savLevelStars.TryGetValue(GameManager.puzzleLevel, out currentStar);
         float returnVal;

@@ -334,7 +334,7 @@ public class GlyphScript : MonoBehaviour
 
                     // Example: Level 15 toward 20 counting from 2 gives (15 - 2) / (20 - 2) = 0.72;
                     // the divisor is the range.
-                    float endValue = (float)(GameManager.savPlayerStatistics["Level"] - kVal.Value)/(float)(itemUpgrade.Key - kVal.Value);
+                    float endValue = (float)(GameManager.savPlayerStatistics["Level"] - kVal.Value)/(itemUpgrade.Key - kVal.Value);
                     StartCoroutine(FillUnlockBar(endValue));
                     // Shows only the nearest unlock; above 200 nothing is set and the bar keeps
                     // its scene value.

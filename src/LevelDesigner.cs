@@ -74,7 +74,6 @@ public class LevelDesigner : MonoBehaviour
             Touch touch = Input.GetTouch(0);
             Ray ray = Camera.main.ScreenPointToRay(touch.position);
             RaycastHit2D hit = Physics2D.GetRayIntersection(ray, 1000.0f);
-            Vector3 wp = Camera.main.ScreenToWorldPoint(touch.position);
             if (hit)
             {
                 brickTouched = hit.collider.gameObject;
@@ -104,7 +103,6 @@ public class LevelDesigner : MonoBehaviour
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             RaycastHit2D hit = Physics2D.GetRayIntersection(ray, 1000.0f);
-            Vector3 wp = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             if (hit)
             {
                 brickTouched = hit.collider.gameObject;
@@ -237,8 +235,7 @@ public class LevelDesigner : MonoBehaviour
     void LoadSavedLevel(int level)
     {
         allTheBricksOnBoard = GameObject.FindGameObjectWithTag("layoutonboard");
-        List<string> posList = new List<string>();
-        posList = RegularLevelBrickPositions.RegularPositionsList(level);
+        List<string> posList = RegularLevelBrickPositions.RegularPositionsList(level);
         int brickAmount = posList.Count;
         // The layout is picked by brick count, so a saved level whose count is neither 77 nor 71
         // makes SelectLayout fail on a null temp.
@@ -254,7 +251,6 @@ public class LevelDesigner : MonoBehaviour
         for (int i = 0; i < posList.Count; i++)
         {
             GameObject brick = newList[i].gameObject;
-            Sprite spriteAtPos = brick.GetComponent<SpriteRenderer>().sprite;
             // Codes 0 to 19, as CreatePosList gives them.
             if (posList[i] == "0")
             {

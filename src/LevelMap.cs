@@ -286,8 +286,8 @@ public class LevelMap : MonoBehaviour
 
         // Layout is forced first so the positions read below reflect the current frame.
         Canvas.ForceUpdateCanvases();
-        Vector2 pos = (Vector2)viewRect.transform.InverseTransformPoint(contentPanel.position);
-        Vector2 targetPos = (Vector2)viewRect.transform.InverseTransformPoint(target.position);
+        Vector2 pos = viewRect.transform.InverseTransformPoint(contentPanel.position);
+        Vector2 targetPos = viewRect.transform.InverseTransformPoint(target.position);
 
 
         // The subtraction moves the content so the target lands about half a screen height from
