@@ -43,7 +43,7 @@ public class BuyHeart : MonoBehaviour {
     /// </summary>
     public void OnClickBuyHeart() {
         GameManager.savPlayerStatistics["Hearts"] += 1;
-        GameManager.savPlayerStatistics["Coins"] -= 100;
+        GameManager.savPlayerStatistics["Coins"] -= healthPotionCost;
         DisplayStats.displayStatsScript.SetStats();
         OnStoreClose();
     }
