@@ -356,23 +356,23 @@ public class BrickScript : MonoBehaviour {
 
     public void MoveBricks() {
 
-        List<int> s = new List<int>();
-        List<int> e = new List<int>();
+        List<int> startCells = new List<int>();
+        List<int> endCells = new List<int>();
 
-        int bNum = 0;
-        foreach(string bn in Goals.goalsScript.goalsDict[GameManager.puzzleLevel].Keys) {
+        int cellIndex = 0;
+        foreach(string goalKey in Goals.goalsScript.goalsDict[GameManager.puzzleLevel].Keys) {
 
-            if(int.TryParse(bn, out bNum)) {
-                Debug.Log(bNum);
+            if(int.TryParse(goalKey, out cellIndex)) {
+                Debug.Log(cellIndex);
 
-                s.Add(bNum);
-                int.TryParse(Goals.goalsScript.goalsDict[GameManager.puzzleLevel][bn],out bNum);
-                e.Add(bNum);
+                startCells.Add(cellIndex);
+                int.TryParse(Goals.goalsScript.goalsDict[GameManager.puzzleLevel][goalKey],out cellIndex);
+                endCells.Add(cellIndex);
             }
         }
 
-        for(int i = 0; i < s.Count; i++) {
-            StartCoroutine(StartMovingBricks(modelRbrickParent.transform.GetChild(s[i]), modelRbrickParent.transform.GetChild(e[i])));
+        for(int i = 0; i < startCells.Count; i++) {
+            StartCoroutine(StartMovingBricks(modelRbrickParent.transform.GetChild(startCells[i]), modelRbrickParent.transform.GetChild(endCells[i])));
         }
 
 

@@ -297,9 +297,9 @@ public class GameScore : MonoBehaviour
         starValue = StarSystem();
 
         // Fraction of breakable bricks broken, 0 to 1; a total of 0 gives NaN or infinity.
-        float num = (float)BatScript.totalNumOfBricksBroke / BrickScript.totalNoOfBreakableBricks;
+        float brokenFraction = (float)BatScript.totalNumOfBricksBroke / BrickScript.totalNoOfBreakableBricks;
         // Example: 30 of 40 bricks with multiplier 10 gives 0.75 * 100 * 10 = 750.
-        float score = (100f*num)*scoreMultiPlier;
+        float score = (100f*brokenFraction)*scoreMultiPlier;
         GiveGameWonRewards(score, starValue);
 
         int scr = 0;
@@ -379,7 +379,7 @@ public class GameScore : MonoBehaviour
     {
         //player cleared level and been awarded their purple star
         //num of broken bricks/maximum number of bricks times 100 should give number out of 100
-        float num = (float)BatScript.totalNumOfBricksBroke / BrickScript.totalNoOfBreakableBricks;
+        float brokenFraction = (float)BatScript.totalNumOfBricksBroke / BrickScript.totalNoOfBreakableBricks;
         float currentStar = 0f;
         GameManager.savLevelStars.TryGetValue(GameManager.puzzleLevel, out currentStar);
         float returnVal;
@@ -389,21 +389,21 @@ public class GameScore : MonoBehaviour
         if (Goals.goalTarget != "0" && WordCanvas.isTimerOn)
         {
             // Exact float comparison; only all bricks broken gives 1.
-            if (num == 1)
+            if (brokenFraction == 1)
             {
                 returnVal = 3;
                 AddToPurpleStar(currentStar);
                 Debug.Log("3 star");
             }
-            else if (num > 0.8f)
+            else if (brokenFraction > 0.8f)
             {
                 returnVal = 2.5f;
             }
-            else if (num > 0.6f)
+            else if (brokenFraction > 0.6f)
             {
                 returnVal = 2;
             }
-            else if (num > 0.4f)
+            else if (brokenFraction > 0.4f)
             {
                 returnVal = 1.5f;
             }
@@ -412,21 +412,21 @@ public class GameScore : MonoBehaviour
         }
         else if (Goals.goalTarget == "0" && !WordCanvas.isTimerOn)
         {
-            if (num == 1)
+            if (brokenFraction == 1)
             {
                 returnVal = 3;
                 AddToPurpleStar(currentStar);
                 Debug.Log("3 star");
             }
-            else if (num > 0.8f)
+            else if (brokenFraction > 0.8f)
             {
                 returnVal = 2.5f;
             }
-            else if (num > 0.6f)
+            else if (brokenFraction > 0.6f)
             {
                 returnVal = 2;
             }
-            else if (num > 0.4f)
+            else if (brokenFraction > 0.4f)
             {
                 returnVal = 1.5f;
             }
@@ -435,22 +435,22 @@ public class GameScore : MonoBehaviour
         }
         else
         {
-            if (num == 1)
+            if (brokenFraction == 1)
             {
                 returnVal = 2.5f;
                 Debug.Log("3 star");
             }
-            else if (num > 0.8f)
+            else if (brokenFraction > 0.8f)
             {
                 returnVal = 2f;
 
             }
-            else if (num > 0.6f)
+            else if (brokenFraction > 0.6f)
             {
                 returnVal = 1.5f;
 
             }
-            else if (num > 0.4f)
+            else if (brokenFraction > 0.4f)
             {
                 returnVal = 1f;
 

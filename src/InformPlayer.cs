@@ -152,12 +152,12 @@ public class InformPlayer : MonoBehaviour {
         // boundary, so level 73 gives a starter of 51 and an end of 74.
         int blockLevelStarter = (level / 50) * 50 + 1;
         int blockLevel = blockLevelStarter + (level % 50);
-        int tempSum = 0;
+        int scoreSum = 0;
         // Sums the saved scores for the levels from the block start up to but not including the
         // computed end; level 50 gives starter 51 and end 51, so the sum is 0.
         for (int i = blockLevelStarter; i < blockLevel; i++) {
-            tempSum += GameManager.savLevelScores[i];
+            scoreSum += GameManager.savLevelScores[i];
         }
-        return tempSum;
+        return scoreSum;
     }
 }
