@@ -43,16 +43,16 @@ public class LevelDesigner : MonoBehaviour
 
     GameObject SelectLayout(int mLength)
     {
-        GameObject temp = null;
+        GameObject newLayout = null;
         // Only 77 and 71 are recognised counts; any other value, including 0 from a failed parse,
         // keeps the board as it is.
         if (mLength == 77)
         {
-            temp = Instantiate(brickLayOutPrefabs[0]);
+            newLayout = Instantiate(brickLayOutPrefabs[0]);
         }
         else if (mLength == 71)
         {
-            temp = Instantiate(brickLayOutPrefabs[1]);
+            newLayout = Instantiate(brickLayOutPrefabs[1]);
         }
         else
         {
@@ -60,9 +60,9 @@ public class LevelDesigner : MonoBehaviour
         }
         // The new layout copies the old one's position before the old one is destroyed, so it
         // takes its place on the board.
-        temp.transform.localPosition = allTheBricksOnBoard.transform.localPosition;
+        newLayout.transform.localPosition = allTheBricksOnBoard.transform.localPosition;
         Destroy(allTheBricksOnBoard);
-        return temp;
+        return newLayout;
     }
 
     void OnTouch()
@@ -238,19 +238,19 @@ public class LevelDesigner : MonoBehaviour
         List<string> posList = RegularLevelBrickPositions.RegularPositionsList(level);
         int brickAmount = posList.Count;
         // The layout is picked by brick count, so a saved level whose count is neither 77 nor 71
-        // makes SelectLayout fail on a null temp.
+        // keeps the board as it is.
         allTheBricksOnBoard = SelectLayout(brickAmount);
 
 
         rBricks = allTheBricksOnBoard.GetComponentsInChildren<Transform>(true);
         // GetComponentsInChildren includes the root transform first, so it is skipped, leaving the
         // bricks in hierarchy order to match posList.
-        var newList = rBricks.Skip(1).ToList();
-        // The layout needs at least as many bricks as posList has entries, otherwise newList[i]
+        var justBricks = rBricks.Skip(1).ToList();
+        // The layout needs at least as many bricks as posList has entries, otherwise justBricks[i]
         // goes out of range.
         for (int i = 0; i < posList.Count; i++)
         {
-            GameObject brick = newList[i].gameObject;
+            GameObject brick = justBricks[i].gameObject;
             // Codes 0 to 19, as CreatePosList gives them.
             if (posList[i] == "0")
             {

@@ -86,7 +86,7 @@ public class OrbScrollContent : MonoBehaviour , IEndDragHandler
     {
         // Starting bound for the smallest distance. With a strict comparison, a tie keeps the
         // earlier orb.
-        int nearestOrb = 20000;
+        int nearestDistance = 20000;
         float mDistance = 0;
         int snappedOrbInd = 0;
         Vector2 snapOrbPos = Vector2.zero;
@@ -94,15 +94,15 @@ public class OrbScrollContent : MonoBehaviour , IEndDragHandler
         {
             Vector2 localPos = viewPortRect.transform.InverseTransformPoint(orbs[i].position);
             // Distance from the centre on x only, truncated to whole units.
-            int dlimitLeft = (int)Mathf.Abs(centrePos.x - localPos.x);
-            if (dlimitLeft < nearestOrb)
+            int distanceToCentre = (int)Mathf.Abs(centrePos.x - localPos.x);
+            if (distanceToCentre < nearestDistance)
             {
-                nearestOrb = dlimitLeft;
+                nearestDistance = distanceToCentre;
                 snapOrbPos = localPos;
                 mDistance = i * distanceBetwOrbs;
                 snappedOrbInd = i;
                 Debug.Log(i);
-                Debug.Log(nearestOrb);
+                Debug.Log(nearestDistance);
             }
         }
      

@@ -32,8 +32,8 @@ public class PlayAudio : MonoBehaviour
         // none. If every source is busy, the clip is not played.
         foreach (GameObject obj in SourceObj)
         {
-            AudioSource audio1 = obj.GetComponent<AudioSource>();
-            if (!audio1)//no audio attached
+            AudioSource source = obj.GetComponent<AudioSource>();
+            if (!source)//no audio attached
             {
                 AudioSource audio = obj.AddComponent<AudioSource>();
                 audio.PlayOneShot(clip,volume);
@@ -41,9 +41,9 @@ public class PlayAudio : MonoBehaviour
             }
             else
             {
-                if (!audio1.isPlaying)
+                if (!source.isPlaying)
                 {
-                   audio1.PlayOneShot(clip,volume);
+                   source.PlayOneShot(clip,volume);
                     break;
                 }
             }

@@ -37,27 +37,27 @@ public class PowerBar : MonoBehaviour
     }
     void SetUpPowerBar(string glyphLeft,int index)
     {
-        bool yes = false;
-        List<Transform> tList = new List<Transform>();
+        bool isUnlocked = false;
+        List<Transform> powers = new List<Transform>();
         foreach (Transform t in powerBars[index].transform)
         {
-            tList.Add(t);
+            powers.Add(t);
         }
-        int r = 0;
+        int powerInd = 0;
         // While games remain, at least one child's name must map to true in savPowerUps, or this
         // loop keeps drawing.
-        while (!yes && GameManager.savGlyphData[glyphLeft] > 0)
+        while (!isUnlocked && GameManager.savGlyphData[glyphLeft] > 0)
         {
-            r = Random.Range(0, tList.Count);//***fire randoming****
-            // Names missing from savPowerUps leave yes false, so that draw is retried.
-            GameManager.savPowerUps.TryGetValue(tList[r].name, out yes);
+            powerInd = Random.Range(0, powers.Count);//***fire randoming****
+            // Names missing from savPowerUps leave isUnlocked false, so that draw is retried.
+            GameManager.savPowerUps.TryGetValue(powers[powerInd].name, out isUnlocked);
         }
         // With no games left, the main power keeps its previous name and sprite.
-        if (yes)
+        if (isUnlocked)
         {
             // The chosen power is carried by the GameObject's name.
-            powersMain[index].name = tList[r].name;
-            powersMain[index].GetComponent<SpriteRenderer>().sprite = tList[r].GetComponent<SpriteRenderer>().sprite;
+            powersMain[index].name = powers[powerInd].name;
+            powersMain[index].GetComponent<SpriteRenderer>().sprite = powers[powerInd].GetComponent<SpriteRenderer>().sprite;
         }
     }
     void InactivateOnGlyphOver()
